@@ -1021,7 +1021,7 @@ namespace OutlookCommon {
                         });
                         singleSignOnForm.ShowDialog(this);
                     }
-                }, scheduler);
+                }, CancellationToken.None, TaskCreationOptions.None, scheduler);
             } else
             {
                 // This is a synchronous web service call on the calling thread. Whatever it
@@ -1101,7 +1101,7 @@ namespace OutlookCommon {
                 var browserForm = new BrowserForm();
                 await browserForm.InitBrowser(url, postData);
                 browserForm.Show();
-            }, scheduler);
+            }, CancellationToken.None, TaskCreationOptions.None, scheduler);
         }
 
         private byte[] GetPostData(ActivityCaptureParameters param) {

@@ -1,0 +1,6 @@
+namespace OutlookCommon {
+    public enum ActivityTypes {
+        SalesActivity,
+        ServiceTicket
+    }
+}
