@@ -444,13 +444,18 @@ namespace ManageServer
         {
             var name = operation.Name.LocalName;
             var response = new XElement(Ns + (name + "Response"), result == null ? null : new XElement(Ns + (name + "Result"), result));
-            Reply(context, 200, "text/xml; charset=utf-8", new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Soap), new XElement(Soap + "Body", response)).ToString());
+            Envelope(context, 200, response);
         }
 
         static void SoapFault(HttpListenerContext context, string message)
         {
             var fault = new XElement(Soap + "Fault", new XElement("faultcode", "soap:Server"), new XElement("faultstring", message));
-            Reply(context, 500, "text/xml; charset=utf-8", new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Soap), new XElement(Soap + "Body", fault)).ToString());
+            Envelope(context, 500, fault);
+        }
+
+        static void Envelope(HttpListenerContext context, int status, XElement content)
+        {
+            Reply(context, status, "text/xml; charset=utf-8", new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Soap), new XElement(Soap + "Body", content)).ToString());
         }
 
         static void Json(HttpListenerContext context, JObject value) => Reply(context, 200, "application/json", value.ToString(Formatting.None));

@@ -294,7 +294,8 @@ namespace OutlookCommon.Tests
             Type("cboContact", "carol@client-three.example");
             Capture();
             BrowserPage("view_SO_Activity_From_Outlook_Addin.rails");
-            Assert.Equal(("securecorp", 601), ((string)fx.Records().Last()["Company"], (int)fx.Records().Last()["CompanyRecId"]));
+            var record = fx.Records().Last();
+            Assert.Equal(("securecorp", 601), ((string)record["Company"], (int)record["CompanyRecId"]));
             CloseAll();
 
             Open();
