@@ -379,10 +379,10 @@ namespace OutlookCommon {
                         }
                         else
                         {
-                            // When several companies match, a capture is sent first and must
-                            // return a positive id before the chooser opens. A result of 0 or less
-                            // shows the error and the chooser is not opened.
-                            if (await CaptureFromAsmxServiceAsync(result) <= 0)
+                            // When several companies match, the member must still be signed in
+                            // before the chooser opens, which then sends the only capture. A
+                            // rejected sign-in shows the error and the chooser is not opened.
+                            if (!await IsAuthenticatedAsync(result.Company, result.Member, result.MemberHash))
                             {
                                 Invoke(new Action(() => showGenericErrorMessage()));
                                 return;
@@ -579,11 +579,10 @@ namespace OutlookCommon {
 
                 // Versions compare by component, so "24.1" >= "24.0" is true and "24.1" < "24.10"
                 // is also true. Being at or above the server's current version needs no prompt.
-                // Between the client minimum (exclusive) and current, an optional update is
-                // offered and capture goes on. At or below the client minimum, a mandatory update
-                // is shown and true stops the capture.
+                // From the client minimum up to current, an optional update is offered and capture goes
+                // on. Below the client minimum, a mandatory update is shown and true stops the capture.
                 if (appVersion >= serverMinVersion) return false;
-                if (appVersion > clientMinVersion)
+                if (appVersion >= clientMinVersion)
                 {
                     // Labels are shown with a "v20" prefix, so VERSION "24.1" is displayed as
                     // "v2024.1", matching lblVersion.
@@ -1057,7 +1056,7 @@ namespace OutlookCommon {
                     {
                         case "sales":
                             targetPath = Uri.EscapeUriString("services/system_io/myactivities/view_SO_Activity_From_Outlook_Addin.rails");
-                            queryString = "?outlookAddinTempRecID=" + contactRecId + "&contactrecid=" + (companyAndContact.ContactRecId == 0 ? "" : companyAndContact.ContactRecId.ToString());
+                            queryString = "?outlookAddinTempRecID=" + contactRecId + "&contactrecid=" + (companyAndContact == null || companyAndContact.ContactRecId == 0 ? "" : companyAndContact.ContactRecId.ToString());
                             // Encodes the ampersand between the temp record id and contactrecid.
                             // Without this, contactrecid would be read as a sibling of RedirectTo
                             // on login.aspx and would be lost from the redirect target. For

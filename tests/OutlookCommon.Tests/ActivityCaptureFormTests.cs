@@ -164,6 +164,7 @@ namespace OutlookCommon.Tests
         [Fact]
         public void ContactInSeveralCompaniesCapturesTheChosenOne()
         {
+            var before = fx.Records().Count;
             Open();
             SignIn("acme", "jsmith", "Summer2024");
             Type("cboContact", "bob@shared.example");
@@ -174,8 +175,9 @@ namespace OutlookCommon.Tests
             fx.Ui(() => list.SelectedIndex = 1);
             Click(chooser, "btnCaptureNow");
             Assert.Contains("Client Two Inc", BrowserPage("view_SO_Activity_From_Outlook_Addin.rails"));
-            var record = fx.Records().Last();
-            Assert.Equal((502, 2001), ((int)record["CompanyRecId"], (int)record["ContactRecId"]));
+            var records = fx.Records();
+            Assert.Equal(before + 1, records.Count);
+            Assert.Equal((502, 2001), ((int)records.Last()["CompanyRecId"], (int)records.Last()["ContactRecId"]));
         }
 
         [Fact]
@@ -260,7 +262,7 @@ namespace OutlookCommon.Tests
             var data = File.ReadAllText(fx.DataFile);
             try
             {
-                File.WriteAllText(fx.DataFile, data.Replace("\"24.0|24.1\"", "\"24.0|24.2\""));
+                File.WriteAllText(fx.DataFile, data.Replace("\"24.0|24.1\"", "\"24.1|24.2\""));
                 Open();
                 SignIn("acme", "jsmith", "Summer2024");
                 Capture();
@@ -268,7 +270,7 @@ namespace OutlookCommon.Tests
                 Assert.Contains("An update is available", fx.Ui(() => fx.OpenForm<FormUpdateAvailable>().Controls.Find("lblMessage", true).Single().Text));
                 CloseAll();
 
-                File.WriteAllText(fx.DataFile, data.Replace("\"24.0|24.1\"", "\"24.1|24.2\""));
+                File.WriteAllText(fx.DataFile, data.Replace("\"24.0|24.1\"", "\"24.2|24.3\""));
                 var before = fx.Records().Count;
                 Open();
                 SignIn("acme", "jsmith", "Summer2024");
