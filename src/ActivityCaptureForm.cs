@@ -579,8 +579,9 @@ namespace OutlookCommon {
 
                 // Versions compare by component, so "24.1" >= "24.0" is true and "24.1" < "24.10"
                 // is also true. Being at or above the server's current version needs no prompt.
-                // From the client minimum up to current, an optional update is offered and capture goes
-                // on. Below the client minimum, a mandatory update is shown and true stops the capture.
+                // From the client minimum up to current, an optional update is offered and capture
+                // goes on. Below the client minimum, a mandatory update is shown and true stops the
+                // capture.
                 if (appVersion >= serverMinVersion) return false;
                 if (appVersion >= clientMinVersion)
                 {
