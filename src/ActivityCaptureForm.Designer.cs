@@ -113,19 +113,19 @@ namespace OutlookCommon
             this.tlpEmailAuthenticatorPanel = new System.Windows.Forms.TableLayoutPanel();
             this.lblEmailAuthenticatorCode = new System.Windows.Forms.Label();
             this.txtEmailAuthenticatorCode = new System.Windows.Forms.TextBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblSubject = new System.Windows.Forms.Label();
             this.lblCurrentMAPIName = new System.Windows.Forms.Label();
             this.btnCancel = new System.Windows.Forms.Button();
             this.lblVersion = new System.Windows.Forms.Label();
             this.picCWBanner = new System.Windows.Forms.PictureBox();
-            this.panel1 = new System.Windows.Forms.Panel();
+            this.pnlBanner = new System.Windows.Forms.Panel();
             this.grpCaptureAs.SuspendLayout();
             this.tlpMainPanel.SuspendLayout();
             this.tlpAuthAnvilPanel.SuspendLayout();
             this.tlpGoogleAuthenticatorPanel.SuspendLayout();
             this.tlpEmailAuthenticatorPanel.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.picCWBanner)).BeginInit();
-            this.panel1.SuspendLayout();
+            this.pnlBanner.SuspendLayout();
             this.SuspendLayout();
             // 
             // btnCaptureToCW
@@ -218,7 +218,7 @@ namespace OutlookCommon
             this.tlpMainPanel.Controls.Add(this.tlpAuthAnvilPanel, 0, 6);
             this.tlpMainPanel.Controls.Add(this.tlpGoogleAuthenticatorPanel, 0, 6);
             this.tlpMainPanel.Controls.Add(this.tlpEmailAuthenticatorPanel, 0, 6);
-            this.tlpMainPanel.Controls.Add(this.label1, 0, 5);
+            this.tlpMainPanel.Controls.Add(this.lblSubject, 0, 5);
             this.tlpMainPanel.Location = new System.Drawing.Point(10, 83);
             this.tlpMainPanel.Name = "tlpMainPanel";
             this.tlpMainPanel.RowCount = 7;
@@ -472,16 +472,16 @@ namespace OutlookCommon
             this.btnSendMFAEmail.Text = "Send Code";
             this.btnSendMFAEmail.UseVisualStyleBackColor = true;
             // 
-            // label1
+            // lblSubject
             // 
-            this.label1.Anchor = System.Windows.Forms.AnchorStyles.Left;
-            this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label1.Location = new System.Drawing.Point(3, 131);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(78, 13);
-            this.label1.TabIndex = 1000;
-            this.label1.Text = "Subject:";
-            this.label1.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.lblSubject.Anchor = System.Windows.Forms.AnchorStyles.Left;
+            this.lblSubject.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblSubject.Location = new System.Drawing.Point(3, 131);
+            this.lblSubject.Name = "lblSubject";
+            this.lblSubject.Size = new System.Drawing.Size(78, 13);
+            this.lblSubject.TabIndex = 1000;
+            this.lblSubject.Text = "Subject:";
+            this.lblSubject.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // lblCurrentMAPIName
             // 
@@ -520,14 +520,14 @@ namespace OutlookCommon
             this.picCWBanner.TabIndex = 7;
             this.picCWBanner.TabStop = false;
             // 
-            // panel1
+            // pnlBanner
             // 
-            this.panel1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(104)))), ((int)(((byte)(193)))), ((int)(((byte)(232)))));
-            this.panel1.Controls.Add(this.picCWBanner);
-            this.panel1.Location = new System.Drawing.Point(-6, 0);
-            this.panel1.Name = "panel1";
-            this.panel1.Size = new System.Drawing.Size(552, 50);
-            this.panel1.TabIndex = 10;
+            this.pnlBanner.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(104)))), ((int)(((byte)(193)))), ((int)(((byte)(232)))));
+            this.pnlBanner.Controls.Add(this.picCWBanner);
+            this.pnlBanner.Location = new System.Drawing.Point(-6, 0);
+            this.pnlBanner.Name = "pnlBanner";
+            this.pnlBanner.Size = new System.Drawing.Size(552, 50);
+            this.pnlBanner.TabIndex = 10;
             // 
             // ActivityCaptureForm
             // 
@@ -535,7 +535,7 @@ namespace OutlookCommon
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.White;
             this.ClientSize = new System.Drawing.Size(546, 365);
-            this.Controls.Add(this.panel1);
+            this.Controls.Add(this.pnlBanner);
             this.Controls.Add(this.lblVersion);
             this.Controls.Add(this.lblCurrentMAPIName);
             this.Controls.Add(this.lblDescriptionUserMapiName);
@@ -560,7 +560,7 @@ namespace OutlookCommon
             this.tlpEmailAuthenticatorPanel.ResumeLayout(false);
             this.tlpEmailAuthenticatorPanel.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.picCWBanner)).EndInit();
-            this.panel1.ResumeLayout(false);
+            this.pnlBanner.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -590,7 +590,7 @@ namespace OutlookCommon
         private System.Windows.Forms.Label lblVersion;
         private System.Windows.Forms.PictureBox picCWBanner;
         private System.Windows.Forms.TextBox txtSubject;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblSubject;
 
         private readonly Activity_Capture_IO.ActivityCapture_Io webService = new Activity_Capture_IO.ActivityCapture_Io();
 
@@ -607,7 +607,7 @@ namespace OutlookCommon
 
         private System.Collections.Generic.Dictionary<string, string> codeBases = new System.Collections.Generic.Dictionary<string, string>();
 
-        private System.Windows.Forms.Panel panel1;
+        private System.Windows.Forms.Panel pnlBanner;
         private System.Windows.Forms.Button btnSendMFAEmail;
     }
 }
