@@ -57,7 +57,7 @@ namespace OutlookCommon {
             txtPsaSiteUrl.Leave += handlePsaSiteLeaveAsync;
             txtUsername.KeyPress += handleEnterPressed;
             txtUsername.Leave += handleUsernameLeaveAsync;
-            txtPassword.TextChanged += handlePasswordTextChangedAsync;
+            txtPassword.TextChanged += handlePasswordTextChanged;
             txtPin.KeyPress += handleEnterPressed;
             txtToken.KeyPress += handleEnterPressed;
             txtGoogleAuthenticatorCode.KeyPress += handleEnterPressed;
@@ -154,7 +154,7 @@ namespace OutlookCommon {
             user = Utils.TrimString(txtUsername.Text);
         }
 
-        private void handlePasswordTextChangedAsync(System.Object sender, System.EventArgs e)
+        private void handlePasswordTextChanged(System.Object sender, System.EventArgs e)
         {
             // Any edit to the password drops the stored hash and re-enables the box, so the next
             // capture authenticates with the typed password.
@@ -575,14 +575,14 @@ namespace OutlookCommon {
                 var currentVersion = tmpArray[1];
                 var appVersion = new Version(VERSION);
                 var clientMinVersion = new Version(tmpArray[0]);
-                var serverMinVersion = new Version(currentVersion);
+                var serverCurrentVersion = new Version(currentVersion);
 
                 // Versions compare by component, so "24.1" >= "24.0" is true and "24.1" < "24.10"
                 // is also true. Being at or above the server's current version needs no prompt.
                 // From the client minimum up to current, an optional update is offered and capture
                 // goes on. Below the client minimum, a mandatory update is shown and true stops the
                 // capture.
-                if (appVersion >= serverMinVersion) return false;
+                if (appVersion >= serverCurrentVersion) return false;
                 if (appVersion >= clientMinVersion)
                 {
                     // Labels are shown with a "v20" prefix, so VERSION "24.1" is displayed as
@@ -810,8 +810,7 @@ namespace OutlookCommon {
             {
                 // An empty or whitespace sign-in URL means SSO is not in use. Any other value
                 // means the member must sign in through the SSO page.
-                var url = string.IsNullOrWhiteSpace(await getSSOURLAsync());
-                return !url;
+                return !string.IsNullOrWhiteSpace(await getSSOURLAsync());
             } catch (OperationCanceledException)
             {
                 // null means a newer lookup replaced this one. Callers treat null as "unknown",
